@@ -69,6 +69,7 @@ namespace CSgrammar
                 {
                     tempStr = tempStr + tempComment[i++];
                 }
+                orl.insert(tempStr);
             }
         }
 

@@ -25,9 +25,9 @@ namespace CSgrammar
                 return false;
             else if (tokenVector.Count == 3)
             {
-                //if number of tokens in vector is 3, then a single variable has been declared.
-                //ex. int i;
-                return true;
+                //if number of tokens in vector is 3, then a single variable has been declared,
+                //ex. int i; unless it is an increment or decrement, ex. i++;
+                return !tokenVector.Contains("++") && !tokenVector.Contains("--");
             }
             else    //count more than 3, probably initialized with more than one var, need to parse out valid tokens are intended
             {

@@ -198,10 +198,9 @@ namespace CSoracle{
         string path = Path.GetDirectoryName(name);
         FileInfo fi = new FileInfo(name);
         DateTime dt =File.GetLastWriteTime(name);
-        // Name is cut at the first '.', so "a.b.cs" is written as "a.xml" in the current
-        // directory, which Main sets to the scanned folder. Files sharing that prefix overwrite
-        // each other's report.
-        int index=Name.IndexOf(".");
+        // Name is cut at the last '.', so "a.b.cs" is written as "a.b.xml" in the current
+        // directory, which Main sets to the scanned folder.
+        int index=Name.LastIndexOf(".");
         string  fname=Name.Substring(0,index);
         fname+=".xml";
       
@@ -273,6 +272,7 @@ namespace CSoracle{
 	{idstr=idstr+" ( "+ident.Key.ToString()+" , "+ident.Value.ToString()+" )  ";
         }
 	tw.WriteString(idstr);
+        tw.WriteEndElement();//identifier list
         tw.WriteEndElement();//all identifiers
         
         tw.WriteStartElement("totalFileLines");

@@ -17,7 +17,8 @@ namespace CSstylyzer
           return;
          }	
       try
-      {System.IO.Directory.SetCurrentDirectory(argPath);
+      {argPath=System.IO.Path.GetFullPath(argPath);
+      System.IO.Directory.SetCurrentDirectory(argPath);
       string[] files = System.IO.Directory.GetFiles(argPath,argPattern); 
       System.Console.Write("\n now all files in given directory \n");
       // Coracle keeps its state in static fields, so this instance and cRef share one set of data.
