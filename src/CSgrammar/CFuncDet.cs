@@ -39,7 +39,7 @@ namespace CSgrammar
             // Reset on every call so a failed match never reports the previous name.
             functionName = "not a function";
             // Name, "(", ")" and "{" need at least four tokens.
-            if (se.count < 4 | se[se.count - 1] != "{")
+            if (se.count < 4 || se[se.count - 1] != "{")
                 return false;
             // Scans back from the "{" to the last token that starts with ')'.
             int pos = se.count - 1;

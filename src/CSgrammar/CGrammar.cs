@@ -100,7 +100,7 @@ namespace CSgrammar
             if (close != ']' && close != ')' && close != '}')
                 return semi.count;
             int closeCount = 1;
-            while (pos > 1 && closeCount > 0)
+            while (pos > 0 && closeCount > 0)
             {
                 --pos;
                 if (pos < semi.count && semi[pos][0] == close)

@@ -70,6 +70,7 @@ namespace CSgrammar
                     }
                 }
             }
+            toker.close();
         }
 
         //fxn to calculate number of Lines of Code

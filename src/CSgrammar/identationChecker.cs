@@ -58,6 +58,7 @@ namespace CSgrammar
                     idFlex.bracketDepth(tempLine, braceCount);
                 }
             }
+            toker.close();
         }
     }
 }

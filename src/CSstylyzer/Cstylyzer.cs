@@ -141,8 +141,8 @@ namespace CSstylyzer
 	return false;
       }
       // Example: "c:\temp\*.cs" gives path "c:\temp" and pattern "*.cs". A bare "c:\temp" gives
-      // pattern "temp", which fails the extension check.
-      path=System.IO.Path.GetDirectoryName(args[0]);
+      // pattern "temp", which fails the extension check. A bare root has no parent and is its own path.
+      path=System.IO.Path.GetDirectoryName(args[0]) ?? args[0];
       pattern=System.IO.Path.GetFileName(args[0]);
       if(pattern.Equals(""))
 	pattern="*.cs";

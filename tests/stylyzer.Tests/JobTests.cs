@@ -95,9 +95,10 @@ namespace StylyzerTests
         }
 
         [Fact]
-        public void BadArgumentsAreRefused()
+        public void ArgumentsAreSplitAndBadOnesRefused()
         {
             string root = MakeSamples();
+            Assert.Contains("path: /\n  pattern: *.cs", Run(root, "/"));
             Assert.Contains("invalid command line arguments", Run(root));
             Assert.Contains("invalid command line arguments", Run(root, "samples/*.txt"));
             Assert.Contains("invalid command line arguments", Run(root, "samples/*.cs", "/list"));

@@ -68,6 +68,7 @@ namespace StylyzerTests
             while (semi.getSemi())
                 found.Add(functions.match(semi) ? functions.name() : variables.match(semi).ToString());
             Assert.Equal(new[] { "False", "f", "False", "True", "False", "False", "False" }, found);
+            Assert.False(functions.match(new CSemiExp()));
         }
 
         [Fact]
