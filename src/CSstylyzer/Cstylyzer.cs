@@ -47,9 +47,9 @@ namespace CSstylyzer
       identationChecker idObj=new identationChecker();
       idObj.reset();
         funOpr fo=new funOpr();
-        string x="";
-         int nPro=0;
+        string funcName="";
          int commentCount=0;
+         int exprCount=0;
          string str=""; 
          while (semi.getSemi())
      {str=semi.displayStr();
@@ -64,20 +64,20 @@ namespace CSstylyzer
           char[] delim = { ' ', '\t', '\r', '\f' };
         str1=str1.Trim(delim);
           if(str1.Length>1)
-           {commentCount++;
+           {exprCount++;
         }
           }
     
       
       
       if(pdr.match(semi))
-        {nPro=nPro+1;
+        {commentCount=commentCount+1;
          pdr.doProSearch();
          pdr.otherSearch();
       }
       if(cf.match(semi))
-        {x=cf.name();
-            fo.initialize(x); 
+        {funcName=cf.name();
+            fo.initialize(funcName); 
         }
         // This runs for every expression, including the one that started a function, after
         // initialize.
@@ -92,9 +92,8 @@ namespace CSstylyzer
         }
       
     cObj.display(); 
-    // By position, nPro arrives as the comment count and commentCount as the expression count.
     // This call also stores the counts fileWrite writes, so it must come first.
-    cObj.display(idObj.retScopes(),nPro,commentCount,semi.lines()); 
+    cObj.display(idObj.retScopes(),commentCount,exprCount,semi.lines()); 
      
      semi.close();
      System.Console.Write("\n");
