@@ -54,9 +54,8 @@ namespace CSgrammar
             }
             if (pos == se.count)
                 return false;
-            int spos = pos;
             CGrammar grm = new CGrammar(se);
-            spos = grm.reverseClosure(spos);
+            int spos = grm.reverseClosure(pos);
             // spos must leave room for a name token before the "(". Example: void f ( ) { gives
             // pos 3, spos 2, name f.
             if (spos > 0 && spos < se.count)

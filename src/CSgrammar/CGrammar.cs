@@ -20,8 +20,7 @@ namespace CSgrammar
         /// </summary>
         public CSsemi.CSemiExp newSemi(CSsemi.CSemiExp se)
         {
-            CSsemi.CSemiExp oldSemi;
-            oldSemi = semi;
+            CSsemi.CSemiExp oldSemi = semi;
             semi = se;
             return oldSemi;
         }

@@ -47,15 +47,13 @@ namespace CSgrammar
                     // Depth is recorded after the change against the semi-expression's line.
                     // Example: "{" at depth 0 records 1, and its "}" records 0. Several braces on
                     // one line record several entries.
-                    Int32 tempLine = se.lines();
-                    idFlex.bracketDepth(tempLine, braceCount);
+                    idFlex.bracketDepth(se.lines(), braceCount);
                 }
 
                 if (token.Equals("}"))
                 {
                     braceCount--;
-                    Int32 tempLine = se.lines();
-                    idFlex.bracketDepth(tempLine, braceCount);
+                    idFlex.bracketDepth(se.lines(), braceCount);
                 }
             }
             toker.close();

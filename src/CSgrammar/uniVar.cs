@@ -127,8 +127,7 @@ namespace CSgrammar
         /// </summary>
         public void doOperation(String tempStr)
         {
-            int index = 0;
-            index = 1;
+            int index = 1;
 
             String[] itemStr = { "public", "private", "protected", "internal", "new", "virtual", "override", 
                                  "abstract", "static", "readonly", "volatile","const","extern","sealed","void","\n","*","_"};    //List to remove unwanted words in list

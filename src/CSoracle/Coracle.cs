@@ -221,10 +221,10 @@ namespace CSoracle{
 		tw.WriteString(path);
 		tw.WriteEndElement();
                 tw.WriteStartElement("fileSize");
-		tw.WriteString((fi.Length).ToString());
+		tw.WriteString(fi.Length.ToString());
 		tw.WriteEndElement();
 		tw.WriteStartElement("fileDate-n-Time");
-		tw.WriteString((dt).ToString());
+		tw.WriteString(dt.ToString());
 		tw.WriteEndElement();
 
               // These calls run in this order, which fixes the element order under the file
@@ -293,7 +293,7 @@ namespace CSoracle{
       {
         tw.WriteStartElement("allFunctionsSummary");
         tw.WriteStartElement("totalFunctions");
-        tw.WriteString((funcName.Count).ToString());
+        tw.WriteString(funcName.Count.ToString());
         tw.WriteEndElement();//totalFunction
         if(funcLines.Count>0)
 	  {
@@ -311,7 +311,7 @@ namespace CSoracle{
 		      tw.WriteAttributeString("lines",funcLines[i].ToString());
 		      tw.WriteAttributeString("complexity",funcCC[i].ToString());
 		      
-		      tw.WriteString((funcName[i]).ToString());
+		      tw.WriteString(funcName[i].ToString());
 		      tw.WriteEndElement();//largestFunction
 		    }
 	      }
@@ -329,7 +329,7 @@ namespace CSoracle{
 	      	  {tw.WriteStartElement("mostComplexFunction");
 	          tw.WriteAttributeString("lines",funcLines[i].ToString());
 		  tw.WriteAttributeString("complexity",funcCC[i].ToString());
-	          tw.WriteString((funcName[i]).ToString());
+	          tw.WriteString(funcName[i].ToString());
 	          tw.WriteEndElement();//MostComplexFunction
 	          }
 	      }
@@ -345,7 +345,7 @@ namespace CSoracle{
 	    tw.WriteStartElement("functionName");
 	    tw.WriteAttributeString("lines",funcLines[i].ToString());
 	    tw.WriteAttributeString("complexity",funcCC[i].ToString());
-	    tw.WriteString((funcName[i]).ToString());
+	    tw.WriteString(funcName[i].ToString());
 	    tw.WriteEndElement();
 	  }
       tw.WriteEndElement();//functionInfo

@@ -60,9 +60,8 @@ namespace CSstylyzer
          {vObj.doOperation(str);
       }else
      if(str[str.Length - 2].Equals(';'))
-      { string str1=str; 
-          char[] delim = { ' ', '\t', '\r', '\f' };
-        str1=str1.Trim(delim);
+      { char[] delim = { ' ', '\t', '\r', '\f' };
+        string str1=str.Trim(delim);
           if(str1.Length>1)
            {exprCount++;
         }
@@ -83,8 +82,7 @@ namespace CSstylyzer
         // initialize.
         fo.doOperation(str,semi);
        idntScanner isc = new idntScanner();
-        string idString=semi.displayStr();
-        isc.scan(idString); 
+        isc.scan(semi.displayStr()); 
        
      idObj.checker(semi);
        
