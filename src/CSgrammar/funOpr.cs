@@ -80,32 +80,32 @@ namespace CSgrammar
             // Lines and keywords are counted only after the function's name token appears, so text
             // before it is excluded. Lines are newline tokens. Switch, case and catch are not
             // counted.
-            CStoker.CToker fnttoker = new CStoker.CToker();
+            CStoker.CToker toker = new CStoker.CToker();
             Int32 fnLNum = 0; //fn line number
             Int32 found = 0;
             Int32 ccCount = 0;
-            if (fnttoker.openString(functionStr) == false)
+            if (toker.openString(functionStr) == false)
             {
                 Console.Write("\n\n unable to perform the given operation \n\n ");
                 // On failure both results are 0, and the caller still adds 1 to each.
                 ccCntr = 0;
                 return 0;
             }
-            String ftrToken = "";
-            while ((ftrToken = fnttoker.getTok()) != "")
+            String token = "";
+            while ((token = toker.getTok()) != "")
             {
-                if (ftrToken == funcName) found = 1;
-                if (ftrToken.Equals("\n") && found == 1) fnLNum++;
-                if (ftrToken.Equals("for") || ftrToken.Equals("while")
-                    || ftrToken.Equals("if") || ftrToken.Equals("break")
-                    || ftrToken.Equals("goto") || ftrToken.Equals("continue")
-                    || ftrToken.Equals("foreach"))
+                if (token == funcName) found = 1;
+                if (token.Equals("\n") && found == 1) fnLNum++;
+                if (token.Equals("for") || token.Equals("while")
+                    || token.Equals("if") || token.Equals("break")
+                    || token.Equals("goto") || token.Equals("continue")
+                    || token.Equals("foreach"))
                 {
                     if (found == 1)
                         ccCount++;
                 }
             }
-            fnttoker.close();
+            toker.close();
             ccCntr = ccCount;
             return fnLNum;
         }

@@ -27,7 +27,7 @@ namespace CSgrammar
 
         public void checker(CSsemi.CSemiExp se)
         {
-            CSoracle.Coracle idFlex = new CSoracle.Coracle();
+            CSoracle.Coracle oracle = new CSoracle.Coracle();
             String message = se.displayStr();
             CStoker.CToker toker = new CStoker.CToker();
             if (toker.openString(message) == false)
@@ -47,13 +47,13 @@ namespace CSgrammar
                     // Depth is recorded after the change against the semi-expression's line.
                     // Example: "{" at depth 0 records 1, and its "}" records 0. Several braces on
                     // one line record several entries.
-                    idFlex.bracketDepth(se.lines(), braceCount);
+                    oracle.bracketDepth(se.lines(), braceCount);
                 }
 
                 if (token.Equals("}"))
                 {
                     braceCount--;
-                    idFlex.bracketDepth(se.lines(), braceCount);
+                    oracle.bracketDepth(se.lines(), braceCount);
                 }
             }
             toker.close();

@@ -64,7 +64,7 @@ namespace CSgrammar
             tokenVector.Clear();                                // clear tokenvector on subsequent calls
             CStoker.CToker toker = new CStoker.CToker();
             string temp = "";
-            Int32 fg = 0;
+            Int32 inBrackets = 0;
             if (toker.openString(msg) == false)
             {
                 Console.Write("Can't open string for reading");
@@ -74,9 +74,9 @@ namespace CSgrammar
             {
                 // Bracket tokens and everything between them are dropped, so int [ ] a ; yields
                 // int, a, ;.
-                if (temp == "[") fg = 1;                        //ignore all the attribute contents
-                if (temp == "]") fg = 0;
-                else if (fg == 0)
+                if (temp == "[") inBrackets = 1;                        //ignore all the attribute contents
+                if (temp == "]") inBrackets = 0;
+                else if (inBrackets == 0)
                 {
                     if (!temp.Equals("\n")
                         && !temp.Equals("*")

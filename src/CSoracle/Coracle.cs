@@ -7,7 +7,7 @@ namespace CSoracle{
 
   /// <summary>
   /// All fields are static, so every instance shares one set of results. flush resets the per-file
-  /// lists but not overLmtIndex, showIdent or the saved counts.
+  /// lists but not overLimit, showIdent or the saved counts.
   /// </summary>
   class Coracle{
     private static ArrayList prologInfo=new ArrayList();
@@ -22,7 +22,7 @@ namespace CSoracle{
     /// <summary>
     /// Flat list of triples (name, lines, complexity), kept across files for dispOverLimit.
     /// </summary>
-    private static ArrayList overLmtIndex=new ArrayList();
+    private static ArrayList overLimit=new ArrayList();
     private static int pscopeCount,pcommentCount,pexprCount,pnLines;
     private static bool manualInfo=false,maintainanceInfo=false,showIdent=false;
     
@@ -46,13 +46,13 @@ namespace CSoracle{
     public void lineList(int nLines){lineno.Add(nLines);}
 
     public void dispOverLimit(){
-      if (overLmtIndex.Count>0)
+      if (overLimit.Count>0)
       {
         System.Console.Write("\n\nfunction exceeding limit (cc>10 or lines>50)");
 	System.Console.Write("\n================================================");
 	// Steps by three, since insert only ever adds whole triples.
-	for(int i=0;i<overLmtIndex.Count;i=i+3)
-          System.Console.Write("\n{0,-10} {1,4} {2,4}",overLmtIndex[i],overLmtIndex[i+1],overLmtIndex[i+2]);
+	for(int i=0;i<overLimit.Count;i=i+3)
+          System.Console.Write("\n{0,-10} {1,4} {2,4}",overLimit[i],overLimit[i+1],overLimit[i+2]);
 	System.Console.Write("\n\n");
       }
     }
@@ -76,9 +76,9 @@ namespace CSoracle{
         funcLines.Add(nLines);
         funcCC.Add(cc);
         if(cc>10 || nLines>50){
-        overLmtIndex.Add(fname);
-        overLmtIndex.Add(nLines);
-	overLmtIndex.Add(cc);
+        overLimit.Add(fname);
+        overLimit.Add(nLines);
+	overLimit.Add(cc);
         }
      
       }
